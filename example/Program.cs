@@ -14,9 +14,9 @@ public static class Scenes
 
 	public static void Menu () {
 		menu script = new GameObject("Menu").AddComponent<menu>();
-		script.Menu_Button = new GUIStyle();
-		script.Menu_Button2 = new GUIStyle();
-		script.Menu_adds = new GUIStyle();
+		script.Menu_Button = new GUIStyle { name = "Menu_Button" };
+		script.Menu_Button2 = new GUIStyle { name = "Menu_Button2" };
+		script.Menu_adds = new GUIStyle { name = "Menu_adds" };
 		foreach (int size in new[] { 12, 18, 26, 36, 44, 52 }) typeof(menu).GetField("Font_Size" + size).SetValue(script, new Font { name = size.ToString() });
 		script.dayMaterial = new Material { name = "day" };
 		script.nightMaterial = new Material { name = "night" };
@@ -108,7 +108,7 @@ public static class Program
 
 	static void PrintScreen () {
 		Console.WriteLine($"== {Time.time:0.00} s, level {Application.loadedLevel}, screen {Screen.width}x{Screen.height}");
-		foreach ((string text, Rect? rect) in Engine.drawn) Console.WriteLine((rect == null ? "label \"" : "button \"") + text.Replace("\n", " | ") + "\" " + rect);
+		foreach ((string text, Rect? rect, GUIStyle style) in Engine.drawn) Console.WriteLine((rect == null ? "label \"" : "button \"") + text.Replace("\n", " | ") + "\" " + rect + " " + style?.name);
 		foreach (GameObject o in Engine.objects) Console.WriteLine($"  {o.name} at {o.transform.position}{(o.GetComponent<Animation>()?.playing is string clip ? " playing " + clip : "")}{(o.active ? "" : " (inactive)")}");
 		PlayerHealth player = GameObject.FindWithTag("Player")?.GetComponent<PlayerHealth>();
 		if (player != null) Console.WriteLine("Player health " + player.health);

@@ -13,8 +13,8 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static readonly List<GameObject> objects = new List<GameObject>();
-		// What the last frame drew: buttons with their Rect, labels with none.
-		public static readonly List<(string text, Rect? rect)> drawn = new List<(string, Rect?)>();
+		// What the last frame drew: buttons with their Rect and style, labels with neither.
+		public static readonly List<(string text, Rect? rect, GUIStyle style)> drawn = new List<(string, Rect?, GUIStyle)>();
 		// Mouse buttons pressed and released, and the left click (GUI space), for the next frame.
 		public static readonly HashSet<int> down = new HashSet<int>(), up = new HashSet<int>();
 		public static (float x, float y)? click;

@@ -209,6 +209,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
+		public string name;
 		public Font font;
 	}
 }

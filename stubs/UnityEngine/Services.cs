@@ -40,7 +40,7 @@ namespace UnityEngine
 
 		// True in the frame whose click falls inside position; the first such button takes the click.
 		public static bool Button (Rect position, string text, GUIStyle style) {
-			Engine.drawn.Add((text, position));
+			Engine.drawn.Add((text, position, style));
 			if (!(Engine.click is (float x, float y)) || x < position.x || y < position.y || x >= position.x + position.width || y >= position.y + position.height) return false;
 			Engine.click = null;
 			return true;
@@ -50,7 +50,7 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		public static void Label (string text) {
-			Engine.drawn.Add((text, null));
+			Engine.drawn.Add((text, null, null));
 		}
 	}
 
