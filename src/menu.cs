@@ -53,15 +53,16 @@ public class menu : MonoBehaviour {
         yield return new WaitForSeconds(7);
         AdvertisementHandler.HideAds();
         yield return new WaitForSeconds(1);
-        // Runs on every launch and overwrites any stored "Input" choice, so a keyboard choice made
-        // in settings does not survive a restart.
+        // The device's default input is stored only when nothing is, so a choice made in settings
+        // survives a restart.
         if (SystemInfo.deviceType == DeviceType.Handheld) {
-            PlayerPrefs.SetString("Input", "touch");
+            if (!PlayerPrefs.HasKey("Input")) PlayerPrefs.SetString("Input", "touch");
             android = 1;
         } else {
-            PlayerPrefs.SetString("Input", "mousekeyboard");
+            if (!PlayerPrefs.HasKey("Input")) PlayerPrefs.SetString("Input", "keyboardMouse");
             android = 0;
         }
+        Input = PlayerPrefs.GetString("Input");
         cpu = SystemInfo.processorCount;
         currentScreen = "menu";
         level = PlayerPrefs.GetInt("level");
@@ -91,6 +92,7 @@ public class menu : MonoBehaviour {
             PlayerPrefs.SetInt("cam_distance", cam_distance);
             PlayerPrefs.SetInt("m_fog", 2);
         }
+        m_fog = PlayerPrefs.GetInt("m_fog", 1);
     }
 
     /// <summary>
@@ -154,6 +156,7 @@ public class menu : MonoBehaviour {
             if (GUI.Button(new Rect(Screen.width * 40 / 100, Screen.height * 25 / 100, Screen.width * 20 / 100, Screen.width * 10 / 100), "SETTINGS", Menu_Button)) currentScreen = "settings";
             if (GUI.Button(new Rect(Screen.width * 40 / 100, Screen.height * 40 / 100, Screen.width * 20 / 100, Screen.width * 10 / 100), "DEVICE", Menu_Button)) currentScreen = "benchmark";
             if (GUI.Button(new Rect(Screen.width * 40 / 100, Screen.height * 60 / 100, Screen.width * 20 / 100, Screen.width * 10 / 100), "QUIT", Menu_Button)) QuitGame();
+            if (GUI.Button(new Rect(Screen.width * 40 / 100, Screen.height * 80 / 100, Screen.width * 20 / 100, Screen.width * 10 / 100), "CONTROLS", Menu_Button)) currentScreen = "controls";
         }
         if (currentScreen == "controls") {
             GUILayout.Label("Move: left down Touchpad");
@@ -314,7 +317,7 @@ public class menu : MonoBehaviour {
         string addScoreUrl = "http://scores.example/testy/zombie_addscore.php?";
         // The dates contain '/', so they are URL-escaped. The same level value goes into both
         // podejscie and procent.
-        string highscore_url = addScoreUrl + "my_name=" + "ppp" + "&city=" + LANGUAGE + "&TimeInstall=" + (WWW.EscapeURL(TimeInstall)) + "&TimeLastRun=" + (WWW.EscapeURL(TimeLastRun)) + "&podejscie=" + level + "&procent=" + level + "&device=" + "ppp" + "&Android_ID=" + (WWW.EscapeURL(Android_ID));
+        string highscore_url = addScoreUrl + "my_name=" + "ppp" + "&city=" + LANGUAGE + "&TimeInstall=" + (WWW.EscapeURL(TimeInstall)) + "&TimeLastRun=" + (WWW.EscapeURL(TimeLastRun)) + "&podejscie=" + level + "&procent=" + level + "&device=" + (WWW.EscapeURL(device)) + "&Android_ID=" + (WWW.EscapeURL(Android_ID));
         WWW hs_post = new WWW(highscore_url);
         yield return hs_post;
         if (!string.IsNullOrEmpty(hs_post.error)) print("There was an error posting the high score: " + hs_post.error);

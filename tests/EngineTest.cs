@@ -24,10 +24,12 @@ public abstract class EngineTest
 		System.Console.SetOut(output);
 	}
 
-	// Clicks the middle of the button drawn with that label in the last frame, and plays a frame.
+	// Clicks the middle of the button drawn with that label in the last frame, and plays that
+	// frame and the next, which draws what the click changed.
 	protected static void Click (string label) {
 		Rect r = Engine.drawn.Last(d => d.text == label).rect.Value;
 		Engine.click = (r.x + r.width / 2, r.y + r.height / 2);
+		Engine.Frame();
 		Engine.Frame();
 	}
 

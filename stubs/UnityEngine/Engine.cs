@@ -32,6 +32,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			frame = 0;
 			levelToLoad = -1;
+			Application.loadedLevel = 0;
 			quit = false;
 		}
 
