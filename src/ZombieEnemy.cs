@@ -15,6 +15,7 @@ public class ZombieEnemy : MonoBehaviour
 	public Transform myTransform;
 	public bool isNotDead;
 	public float health;
+	public bool one_attack;
 	public ZombieEnemy() {
 		activate = 20;
 		moveSpeed = 3;
@@ -23,6 +24,7 @@ public class ZombieEnemy : MonoBehaviour
 		damage = 1f;
 		isNotDead = true;
 		health = 100;
+		one_attack = true;
 	}
 	public virtual void Awake () {
 		myTransform = transform;
@@ -32,18 +34,19 @@ public class ZombieEnemy : MonoBehaviour
 	}
 	/// <summary>
 	/// Waits delayHitTime before sending PlayerDamage, so the blow lands partway into the attack
-	/// animation.
+	/// animation. one_attack lets one attack run at a time, until its closing 0.2 s wait ends.
 	/// </summary>
 	public virtual IEnumerator Attack () {
-		yield return new WaitForSeconds(delayHitTime);
-		target.SendMessage("PlayerDamage", damage);
-		yield return new WaitForSeconds(0.2f);
+		if (one_attack)
+		{
+			one_attack = false;
+			yield return new WaitForSeconds(delayHitTime);
+			target.SendMessage("PlayerDamage", damage);
+			yield return new WaitForSeconds(0.2f);
+			one_attack = true;
+		}
 	}
-	/// <summary>
-	/// Runs in OnGUI, which Unity may call several times per frame, so movement and attack starts
-	/// can repeat within one frame.
-	/// </summary>
-	public virtual void OnGUI () {
+	public virtual void Update () {
 		float distance = Vector3.Distance(target.position, myTransform.position);
 		if (!(distance >= activate))
 		{
@@ -59,8 +62,6 @@ public class ZombieEnemy : MonoBehaviour
 				if (!((distance >= 3f)))
 				{
 					animation.Play("attack1");
-					// No guard on this call, so every call inside 3 units starts another Attack
-					// coroutine, each dealing damage.
 					StartCoroutine(Attack());
 				}
 				else

@@ -154,7 +154,7 @@ public class ZombieScript : MonoBehaviour
 			animation["attack1"].speed = 2f;
 			animation.Play("attack1");
 			target.SendMessage("PlayerDamage", damage);
-			if (cpu > 1) 	audio.PlayOneShot(zombie_alive, 1F/audio.volume);
+			if (cpu > 1) 	audio.PlayOneShot(zombie_attack, 1F/audio.volume);
 			yield return new WaitForSeconds(delayHitTime);
 			one_attack = true;
 		}
