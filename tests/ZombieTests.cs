@@ -46,40 +46,41 @@ public class ZombieTests : EngineTest
 		Assert.Null(GameObject.Find("Zombie_kuca"));
 	}
 
-	[Fact]
-	public void ZombieEnemyChasesAttacksOncePerAttackAndDies () {
-		ZombieEnemy z = Level<ZombieEnemy>("ZombieEnemy");
-		Player.position = new Vector3(-20, 0, 55);
+	// The player 15 ahead of the zombie draws it into walking toward it, then stands 2 before it.
+	static void ComeNear (Component z) {
+		Player.position = z.transform.position + new Vector3(0, 0, 15);
 		Engine.Run(1);
 		Assert.Equal("walk1", z.animation.playing);
 		Assert.True(z.transform.position.z > 42);
 		Player.position = z.transform.position + z.transform.forward * 2;
-		Engine.Run(0.34f);
-		Assert.Equal((100f, "attack1"), (Health, z.animation.playing));
-		Engine.Run(2.2f);
-		Assert.Equal(96f, Health);
+	}
+
+	static void DiesASecondAfterTheShot (Component z) {
 		Shoot(z);
 		Engine.Frame();
 		Assert.Equal("die", z.animation.playing);
 		Engine.Run(1);
-		Assert.Null(GameObject.Find("ZombieEnemy"));
+		Assert.Null(GameObject.Find(z.gameObject.name));
+	}
+
+	[Fact]
+	public void ZombieEnemyChasesAttacksOncePerAttackAndDies () {
+		ZombieEnemy z = Level<ZombieEnemy>("ZombieEnemy");
+		ComeNear(z);
+		Engine.Run(0.34f);
+		Assert.Equal((100f, "attack1"), (Health, z.animation.playing));
+		Engine.Run(2.2f);
+		Assert.Equal(96f, Health);
+		DiesASecondAfterTheShot(z);
 	}
 
 	[Fact]
 	public void ZombieWalkerChasesAndAttacksWithoutDamageAndDies () {
 		ZombieWalker z = Level<ZombieWalker>("ZombieWalker");
-		Player.position = new Vector3(20, 0, 55);
-		Engine.Run(1);
-		Assert.Equal("walk1", z.animation.playing);
-		Assert.True(z.transform.position.z > 42);
-		Player.position = z.transform.position + z.transform.forward * 2;
+		ComeNear(z);
 		Engine.Run(1);
 		Assert.Equal((100f, "attack1"), (Health, z.animation.playing));
-		Shoot(z);
-		Engine.Frame();
-		Assert.Equal("die", z.animation.playing);
-		Engine.Run(1);
-		Assert.Null(GameObject.Find("ZombieWalker"));
+		DiesASecondAfterTheShot(z);
 	}
 
 	[Fact]
