@@ -87,7 +87,7 @@ public class ZombieTests : EngineTest
 	public void EachStartStatusHasItsPoseAndWakeSequence () {
 		ZombieScript climb = Level<ZombieScript>("Zombie_climb");
 		Engine.Frame();
-		ZombieScript[] zombies = { GameObject.Find("Zombie_kuca").GetComponent<ZombieScript>(), GameObject.Find("Zombie_lezy").GetComponent<ZombieScript>(), climb, GameObject.Find("Zombie_stoi").GetComponent<ZombieScript>() };
+		ZombieScript[] zombies = System.Array.ConvertAll(new[] { "kuca", "lezy", "climb", "stoi" }, pose => GameObject.Find("Zombie_" + pose).GetComponent<ZombieScript>());
 		Assert.Equal(new[] { "falldown", "die", null, null }, System.Array.ConvertAll(zombies, z => z.animation.playing));
 		Assert.False(climb.renderer.enabled);
 		Assert.True(zombies[3].renderer.enabled);
