@@ -85,7 +85,7 @@ public class ZombieScript : MonoBehaviour
 		}
 	}
 	public virtual void Zombie_sit () {
-		if (one_Zombie_position == 0)
+		if (one_Zombie_position == 1)
 		{
 			one_Zombie_position = 0;
 			animation.Play("falldown");

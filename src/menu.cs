@@ -307,6 +307,8 @@ public class menu : MonoBehaviour {
         string LANGUAGE = Application.systemLanguage.ToString();
         string Android_ID = SystemInfo.deviceUniqueIdentifier;
         string device = SystemInfo.deviceModel;
+        // Start loads the stored progress only after the 8 s of ads, so the report reads it here.
+        level = PlayerPrefs.GetInt("level");
         string TimeLastRun = System.DateTime.Now.ToString("dd/MM/yyyy");
         // The install date is written only the first time, so later runs send the original date.
         if (!PlayerPrefs.HasKey("TimeInstall")) {

@@ -66,19 +66,20 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void ScoreReportSendsTheLaunchOneSecondInWithTheDevice () {
+	public void ScoreReportSendsTheLaunchOneSecondInWithTheStoredLevelAndDevice () {
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
 		Task<string> request = Task.Run(() => ScoreServer.Answer(listener.AcceptTcpClient()));
 		PlayerPrefs.SetString("TimeInstall", "01/02/2025");
+		PlayerPrefs.SetInt("level", 3);
 		Scenes.Load(0);
 		Engine.Run(0.98f);
 		Assert.DoesNotContain("zombie_addscore", output.ToString());
 		Engine.Run(0.04f);
 		listener.Stop();
 		Assert.Equal("GET http://scores.example/testy/zombie_addscore.php?my_name=ppp&city=" + Application.systemLanguage
-			+ "&TimeInstall=01%2F02%2F2025&TimeLastRun=" + WWW.EscapeURL(DateTime.Now.ToString("dd/MM/yyyy")) + "&podejscie=0&procent=0&device="
+			+ "&TimeInstall=01%2F02%2F2025&TimeLastRun=" + WWW.EscapeURL(DateTime.Now.ToString("dd/MM/yyyy")) + "&podejscie=3&procent=3&device="
 			+ WWW.EscapeURL(SystemInfo.deviceModel) + "&Android_ID=" + WWW.EscapeURL(SystemInfo.deviceUniqueIdentifier) + " HTTP/1.1", request.Result);
 		Assert.DoesNotContain("error", output.ToString());
 	}
