@@ -15,17 +15,11 @@ public class crosshaiirr : MonoBehaviour
 	public virtual void Update () {
 		if (Input.GetMouseButtonDown(1))
 		{
-			var gui = cross.gameObject;
-			bool visible;
-			visible = false;
-			gui.active = visible;
+			cross.gameObject.active = false;
 		}
 		if (Input.GetMouseButtonUp(1))
 		{
-			var gui2 = cross.gameObject;
-			bool visible;
-			visible = true;
-			gui2.active = visible;
+			cross.gameObject.active = true;
 		}
 	}
 	public virtual void Main () {
