@@ -19,28 +19,19 @@ public class adds : MonoBehaviour
 		// x_scale and y_scale are percentages of the screen; integer division truncates, e.g. 25%
 		// of 854 gives 213.
 		guiTexture.pixelInset = new Rect(0, 0, Screen.width * x_scale / 100, Screen.height * y_scale / 100);
-		float xFraction;
-		Vector3 updatedPosition;
-		float assigned;
-		Vector3 position;
-		float yFraction;
 		// x_position and y_position are percentages turned into 0 to 1 viewport fractions, the
 		// space GUITexture positions use.
-		xFraction = x_position / 100;
-		position = transform.position;
-		position.x = assigned = xFraction;
-		transform.position = updatedPosition = position;
-		yFraction = y_position / 100;
-		updatedPosition = transform.position;
-		updatedPosition.y = assigned = yFraction;
-		transform.position = updatedPosition;
+		Vector3 position = transform.position;
+		position.x = x_position / 100;
+		position.y = y_position / 100;
+		transform.position = position;
 	}
 	public virtual void Awake () {
 		// The banner removes itself after timeOut seconds (10 by default) unless a button closes
 		// it first.
 		Invoke("DestroyNow", timeOut);
 	}
-	public new virtual void DestroyNow () {
+	public virtual void DestroyNow () {
 		if (detachChildren) 	transform.DetachChildren();
 		DestroyObject(gameObject);
 	}
