@@ -17,22 +17,7 @@ public class gui_touchpad : MonoBehaviour
 		if (screen_x > 330)
 		{
 			// A 200 by 200 pad ending one pixel left of the texture's anchor, at its bottom edge.
-			int left = -201;
-			Rect inset = guiTexture.pixelInset;
-			inset.x = left;
-			guiTexture.pixelInset = inset;
-			int top = 0;
-			inset = guiTexture.pixelInset;
-			inset.y = top;
-			guiTexture.pixelInset = inset;
-			int width = 200;
-			inset = guiTexture.pixelInset;
-			inset.width = width;
-			guiTexture.pixelInset = inset;
-			int height = 200;
-			inset = guiTexture.pixelInset;
-			inset.height = height;
-			guiTexture.pixelInset = inset;
+			guiTexture.pixelInset = new Rect(-201, 0, 200, 200);
 		}
 	}
 	public virtual void Main () {
