@@ -48,9 +48,9 @@ public class ZombieEnemy : MonoBehaviour
 	}
 	public virtual void Update () {
 		float distance = Vector3.Distance(target.position, myTransform.position);
-		if (!(distance >= activate))
+		if (distance < activate)
 		{
-			if (!((health >= 1)))
+			if (health < 1)
 			{
 				isNotDead = false;
 				animation.Play("die");
@@ -59,7 +59,7 @@ public class ZombieEnemy : MonoBehaviour
 			if (isNotDead)
 			{
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-				if (!((distance >= 3f)))
+				if (distance < 3f)
 				{
 					animation.Play("attack1");
 					StartCoroutine(Attack());

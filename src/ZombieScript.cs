@@ -103,7 +103,7 @@ public class ZombieScript : MonoBehaviour
 			// With a stored cam_distance below 15 (or none, which reads as 0), activate falls back
 			// to 60; a random 0 to 8 is then subtracted, e.g. 60 gives 52 to 60.
 			activate = PlayerPrefs.GetInt("cam_distance");
-			if (!((activate >= 15)))
+			if (activate < 15)
 			{
 				activate = 60;
 			}
@@ -129,9 +129,7 @@ public class ZombieScript : MonoBehaviour
 		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
 		for(; z < renderers.Length; z++)
 		{
-			Renderer ua;
-			ua = (Renderer)renderers[z];
-			ua.enabled = false;
+			((Renderer)renderers[z]).enabled = false;
 		}
 	}
 	public virtual void ShowRenderers () {
@@ -139,16 +137,13 @@ public class ZombieScript : MonoBehaviour
 		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
 		for(; z < renderers.Length; z++)
 		{
-			Renderer ua;
-			ua = (Renderer)renderers[z];
-			ua.enabled = true;
+			((Renderer)renderers[z]).enabled = true;
 		}
 	}
 	public virtual IEnumerator Attack () {
 		 // one_attack is a cooldown flag: damage is dealt once, then further attacks are ignored
 		 // for delayHitTime seconds (3 by default).
-		 bool o = true;
-		if (one_attack == o)
+		if (one_attack)
 		{
 			one_attack = false;
 			animation["attack1"].speed = 2f;
@@ -170,7 +165,7 @@ public class ZombieScript : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		collider.enabled = false;
 		rigidbody.isKinematic = true;
-		if (cpu > 1) 	Instantiate(fire, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+		if (cpu > 1) 	Instantiate(fire, transform.position, Quaternion.identity);
 		yield return new WaitForSeconds(7f);
 		Destroy(gameObject, 0);
 	}
@@ -192,19 +187,19 @@ public class ZombieScript : MonoBehaviour
 		}
 	}
 	public virtual void Zombie_Script () {
-		if (!(distance >= activate))
+		if (distance < activate)
 		{
 			// The ray starts 2.5 units above the pivot, roughly head height, and reaches 60 units.
-			Vector3 a = target.position - new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z);
-			Debug.DrawRay(new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z), a, Color.blue);
-			if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z), a, out hit, 60))
+			Vector3 direction = target.position - new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z);
+			Debug.DrawRay(new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z), direction, Color.blue);
+			if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z), direction, out hit, 60))
 			{
 				if (hit.transform.tag == "Player")
 				{
 					StartCoroutine(Zombie_position());
 					if (Zombie_status == "alive")
 					{
-						if (!((health >= 1)))
+						if (health < 1)
 						{
 							// Setting the status before starting Die means the coroutine is
 							// started only once.
@@ -214,7 +209,7 @@ public class ZombieScript : MonoBehaviour
 						if (Zombie_status == "alive")
 						{
 							myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-							if (!((distance >= 3f)))
+							if (distance < 3f)
 							{
 								StartCoroutine(Attack());
 							}
@@ -223,7 +218,7 @@ public class ZombieScript : MonoBehaviour
 								myTransform.position = myTransform.position + (myTransform.forward * moveSpeed) * Time.deltaTime;
 								// Beyond 30 units the zombie still moves but the walk animation is
 								// not restarted.
-								if (!((distance >= 30f)))
+								if (distance < 30f)
 								{
 									// Walk animation speed follows moveSpeed only for values 2 to
 									// 5; other values leave it unchanged.
@@ -260,15 +255,15 @@ public class ZombieScript : MonoBehaviour
 	}
 	public virtual void Zombie_Script2 () {
 		distance = Vector3.Distance(target.position, myTransform.position);
-		Vector3 a = target.position - transform.position;
-		if (Physics.Raycast(transform.position, a, out hit))
+		Vector3 direction = target.position - transform.position;
+		if (Physics.Raycast(transform.position, direction, out hit))
 		{
 			Debug.Log(hit.transform.tag);
 			if (hit.transform.tag == "Player")
 			{
 				Debug.Log("widze");
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-				if (!((distance >= 3)))
+				if (distance < 3)
 				{
 					animation.Play("attack1");
 				}

@@ -27,9 +27,9 @@ public class ZombieWalker : MonoBehaviour
 	}
 	public virtual void Update () {
 		float distance = Vector3.Distance(target.position, myTransform.position);
-		if (!(distance >= activate))
+		if (distance < activate)
 		{
-			if (!((health >= 1)))
+			if (health < 1)
 			{
 				// isNotDead stays false from here, so chasing stops while the one-second delayed
 				// Destroy runs.
@@ -40,7 +40,7 @@ public class ZombieWalker : MonoBehaviour
 			if (isNotDead)
 			{
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-				if (!((distance >= 3f)))
+				if (distance < 3f)
 				{
 					animation.Play("attack1");
 				}
