@@ -138,7 +138,7 @@ public class menu : MonoBehaviour {
     public virtual void OnGUI() {
         // Sizes are fractions of the current screen. At 1280x720: button_x = 284, button_y = 102,
         // menu_x = 640 - 142 = 498, menu_y = 360 - 306 = 54.
-        button_x = (int)(((float)Screen.width) / 4.5f);
+        button_x = (int)(Screen.width / 4.5f);
         button_y = Screen.height / 7;
         menu_x = Screen.width / 2 - button_x / 2;
         menu_y = Screen.height / 2 - button_y * 3;
@@ -293,7 +293,7 @@ public class menu : MonoBehaviour {
         }
         if (currentScreen == "benchmark") {
             string DeviceInfo = "Operating System: " + SystemInfo.operatingSystem + "\n" + "Device: " + SystemInfo.deviceModel + "\n" + "Processor: " + SystemInfo.processorType + "\n" + "Processor Number Core: " + SystemInfo.processorCount + "\n" + "Memory: " + SystemInfo.systemMemorySize + "MB    " + "\n" + "Graphic: " + SystemInfo.graphicsDeviceName + "\n" + "Resolution: " + Screen.width + "x" + Screen.height + "\n" + "Graphic Memory: " + SystemInfo.graphicsMemorySize + " MB" + "\n" + "Graphic Ver: " + SystemInfo.graphicsDeviceVersion + "\n" + "Graphic Driver: " + SystemInfo.graphicsDeviceVendor + "\n";
-            GUI.Button(new Rect(Screen.width * 20 / 100, Screen.height * 10 / 100, Screen.width * 70 / 100, Screen.height * 80 / 100), string.Empty + DeviceInfo, Menu_Button);
+            GUI.Button(new Rect(Screen.width * 20 / 100, Screen.height * 10 / 100, Screen.width * 70 / 100, Screen.height * 80 / 100), DeviceInfo, Menu_Button);
             if (GUI.Button(new Rect(Screen.width - button_x, Screen.height - button_y, button_x, button_y), "Back", Menu_Button)) currentScreen = "menu";
         }
     }
@@ -319,7 +319,7 @@ public class menu : MonoBehaviour {
         string addScoreUrl = "http://scores.example/testy/zombie_addscore.php?";
         // The dates contain '/', so they are URL-escaped. The same level value goes into both
         // podejscie and procent.
-        string highscore_url = addScoreUrl + "my_name=" + "ppp" + "&city=" + LANGUAGE + "&TimeInstall=" + (WWW.EscapeURL(TimeInstall)) + "&TimeLastRun=" + (WWW.EscapeURL(TimeLastRun)) + "&podejscie=" + level + "&procent=" + level + "&device=" + (WWW.EscapeURL(device)) + "&Android_ID=" + (WWW.EscapeURL(Android_ID));
+        string highscore_url = addScoreUrl + "my_name=" + "ppp" + "&city=" + LANGUAGE + "&TimeInstall=" + WWW.EscapeURL(TimeInstall) + "&TimeLastRun=" + WWW.EscapeURL(TimeLastRun) + "&podejscie=" + level + "&procent=" + level + "&device=" + WWW.EscapeURL(device) + "&Android_ID=" + WWW.EscapeURL(Android_ID);
         WWW hs_post = new WWW(highscore_url);
         yield return hs_post;
         if (!string.IsNullOrEmpty(hs_post.error)) print("There was an error posting the high score: " + hs_post.error);
