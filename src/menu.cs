@@ -47,6 +47,8 @@ public class menu : MonoBehaviour {
     /// </summary>
     public IEnumerator Start() {
         Fonts();
+        // The stored progress is loaded before the score report starts, which sends it.
+        level = PlayerPrefs.GetInt("level");
         StartCoroutine(SendScore());
         currentScreen = "adds";
         AdvertisementHandler.EnableAds();
@@ -65,7 +67,6 @@ public class menu : MonoBehaviour {
         Input = PlayerPrefs.GetString("Input");
         cpu = SystemInfo.processorCount;
         currentScreen = "menu";
-        level = PlayerPrefs.GetInt("level");
         m_sun = PlayerPrefs.GetInt("m_sun");
         // Night is stored as -1, so only 0 (key missing on first run) or values above 1 fall back
         // to day; -1 passes through.
@@ -307,8 +308,6 @@ public class menu : MonoBehaviour {
         string LANGUAGE = Application.systemLanguage.ToString();
         string Android_ID = SystemInfo.deviceUniqueIdentifier;
         string device = SystemInfo.deviceModel;
-        // Start loads the stored progress only after the 8 s of ads, so the report reads it here.
-        level = PlayerPrefs.GetInt("level");
         string TimeLastRun = System.DateTime.Now.ToString("dd/MM/yyyy");
         // The install date is written only the first time, so later runs send the original date.
         if (!PlayerPrefs.HasKey("TimeInstall")) {
